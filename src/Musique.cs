@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Musique : MonoBehaviour
+{
+	void Start ()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+	
+	void Update ()
+	{
+	
+	}
+}
