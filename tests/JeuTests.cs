@@ -173,7 +173,7 @@ public class JeuTests
 		Assert.Equal(2.8f * Time.deltaTime, X("Joe")[0], 4);
 		Assert.Equal(X("Joe"), X("Camera"));
 		Assert.Equal(new[] { -1 + 1.2f * Time.deltaTime, 19 + 1.2f * Time.deltaTime }, X("TuileFond"));
-		Assert.All(Objets("Mur"), mur => Assert.Equal(mur.name == "Mur0" ? 0 : 10, mur.composants.OfType<Transform>().First().localPosition.x));
+		Assert.Equal(Objets("Mur").Select(mur => mur.name == "Mur0" ? 0f : 10f), X("Mur"));
 		Assert.False(Composant<GUIText>("TexteFin").enabled);
 		Images(".");
 		Assert.Equal("0", Composant<GUIText>("TexteScore").text);
