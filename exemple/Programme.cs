@@ -12,11 +12,17 @@ public class Programme
 		string ligne;
 		while ((ligne = Console.ReadLine()) != null)
 		{
-			foreach (char touche in ligne)
-			{
-				Application.Image(touche == 's', touche == 'c');
-			}
+			Joue(ligne);
 			Console.WriteLine(Ecran());
+		}
+	}
+
+	// Une image par caractère : s tient Espace, c le clic gauche
+	public static void Joue (string touches)
+	{
+		foreach (char touche in touches)
+		{
+			Application.Image(touche == 's', touche == 'c');
 		}
 	}
 

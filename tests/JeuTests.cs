@@ -9,10 +9,7 @@ public class JeuTests
 {
 	static void Images (string touches, int fois = 1)
 	{
-		foreach (char touche in string.Concat(Enumerable.Repeat(touches, fois)))
-		{
-			Application.Image(touche == 's', touche == 'c');
-		}
+		Programme.Joue(string.Concat(Enumerable.Repeat(touches, fois)));
 	}
 
 	static List<GameObject> Objets (string nom)
