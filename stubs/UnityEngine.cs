@@ -326,7 +326,7 @@ namespace UnityEngine
 		// Gravité des corps non cinématiques, puis OnCollisionEnter2D à chaque boîte qu'ils se mettent à toucher
 		private static void Physique ()
 		{
-			foreach (Rigidbody2D corps in scene.SelectMany(objet => objet.composants).OfType<Rigidbody2D>().ToList())
+			foreach (Rigidbody2D corps in Composants<Rigidbody2D>(scene))
 			{
 				if (corps.isKinematic)
 				{
@@ -334,7 +334,7 @@ namespace UnityEngine
 				}
 				corps.velocity.y -= 9.81f * corps.gravityScale * Time.deltaTime;
 				corps.transform.Translate(corps.velocity.x * Time.deltaTime, corps.velocity.y * Time.deltaTime, 0);
-				List<BoxCollider2D> touchees = scene.Where(objet => objet != corps.gameObject).SelectMany(objet => objet.composants).OfType<BoxCollider2D>()
+				List<BoxCollider2D> touchees = Composants<BoxCollider2D>(scene.Where(objet => objet != corps.gameObject))
 					.Where(boite => corps.GetComponents<BoxCollider2D>().Any(propre => propre.Touche(boite))).ToList();
 				foreach (BoxCollider2D boite in touchees.Except(corps.contacts))
 				{
@@ -351,13 +351,19 @@ namespace UnityEngine
 		// Appelle la méthode de chaque comportement de la scène, Start une seule fois et avant le reste
 		private static void Appelle (string methode)
 		{
-			foreach (MonoBehaviour comportement in scene.SelectMany(objet => objet.composants).OfType<MonoBehaviour>().ToList())
+			foreach (MonoBehaviour comportement in Composants<MonoBehaviour>(scene))
 			{
 				if (scene.Contains(comportement.gameObject) && (methode == "Start" ? _demarres.Add(comportement) : _demarres.Contains(comportement)))
 				{
 					Appelle(comportement, methode);
 				}
 			}
+		}
+
+		// Les composants de ce type, pris d'avance : la scène peut changer pendant qu'on les parcourt
+		private static List<T> Composants<T> (IEnumerable<GameObject> objets)
+		{
+			return objets.SelectMany(objet => objet.composants).OfType<T>().ToList();
 		}
 
 		private static void Appelle (Component composant, string methode, params object[] arguments)
