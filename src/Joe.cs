@@ -61,13 +61,11 @@ public class Joe : MonoBehaviour
 		if(_mouvement)
 		{
 			transform.Translate(Jeu.vitesse * Time.deltaTime, 0, 0);
-			Vector3 positionEnGlobal = transform.localPosition;
-			distance = positionEnGlobal.x;
+			distance = transform.localPosition.x;
 		}
 
-		Vector3 pos = transform.localPosition;
 		// Le joueur meurt s'il sort de l'écran vers le haut ou le bas
-		if(pos.y < -5f || transform.localPosition.y > 5f)
+		if(transform.localPosition.y < -5f || transform.localPosition.y > 5f)
 		{
 			if (!_gameOver)
 			{
