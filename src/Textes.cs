@@ -11,7 +11,7 @@ public class Textes : MonoBehaviour
 	void Start ()
 	{
 		_gameOver = false;
-		texteFin.guiText.enabled = false;
+		texteFin.enabled = false;
 		texteFin = Instantiate(texteFin) as GUIText;
 		texteScore = Instantiate(texteScore) as GUIText;
 		Jeu.GameOver += GameOver;
@@ -33,14 +33,14 @@ public class Textes : MonoBehaviour
 	// Controlleur
 	private void RelancePartie ()
 	{
-		texteFin.guiText.enabled = false;
+		texteFin.enabled = false;
 		_gameOver = false;
 	}
 
 	// Controlleur
 	private void GameOver ()
 	{
-		texteFin.guiText.enabled = true;
+		texteFin.enabled = true;
 		_gameOver = true;
 	}
 }

@@ -85,11 +85,6 @@ namespace UnityEngine
 			get { return GetComponent(typeof(Rigidbody2D)) as Rigidbody2D; }
 		}
 
-		public GUIText guiText
-		{
-			get { return GetComponent(typeof(GUIText)) as GUIText; }
-		}
-
 		public Component GetComponent (Type type)
 		{
 			return gameObject.composants.FirstOrDefault(type.IsInstanceOfType);
