@@ -44,8 +44,8 @@ public class Fond: MonoBehaviour
 			{
 				Suivant();
 			}
-			_objets[0].transform.Translate(Jeu.paralaxFond * Time.deltaTime, 0, 0);
-			_objets[1].transform.Translate(Jeu.paralaxFond * Time.deltaTime, 0, 0);
+			_objets[0].Translate(Jeu.paralaxFond * Time.deltaTime, 0, 0);
+			_objets[1].Translate(Jeu.paralaxFond * Time.deltaTime, 0, 0);
 		}
 	}
 	
